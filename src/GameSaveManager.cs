@@ -125,4 +125,27 @@ public class saveState
     public int colorOwned;
     public int trailOwned;
     public int completedLevel;
+
+    // The progress held in playerStats. XmlSerializer takes no 2-D arrays, so missilesAmount and
+    // vehiclesStats are kept flat, row after row.
+    public int gems;
+    public int level;
+    public int exp;
+    public int expNeeded;
+    public int missiles;
+    public int[] missilesAmount;
+    public int[] missilesAmountStorage;
+    public int missileType;
+    public int vehicle;
+    public int map;
+    public int[] vehiclesStats;
+    public int[] hiddenPowerOnVehicle;
+    public int[] vehiclesOwned;
+    public int[] mapsOwned;
+    public int highScore;
+    public int[] mapScore;
+    public int[] mapCleared;
+    public int easyMode;
+    public int soundEffect;
+    public bool playServicesLogin;
 }

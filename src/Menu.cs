@@ -47,12 +47,11 @@ public class Menu : MonoBehaviour
     {
         // Keeps the screen from dimming while the menu is open.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
-        // Runs before loadStats, so both the price and the level text come from static values that
-        // are still unloaded. Everything read after loadStats reflects the saved state.
+        // The saved progress is loaded first, so the price and the level text reflect it.
+        FindObjectOfType<saveManager>().loadStats();
         checkMissileGold();
         LevelText.text = playerStats.SPlayerLevel.ToString();
         audioSource = GetComponent<AudioSource>();
-        FindObjectOfType<saveManager>().loadStats();
         missileMaxSize = playerStats.vehicleMissilesMax[playerStats.vehicleNumber];
         missileSize = playerStats.SPlayerMissiles;
         if(GameObject.Find("highscoreText") != null)
@@ -143,8 +142,8 @@ public class Menu : MonoBehaviour
 
     /// <summary>
     /// Grants 200 gold and 100 exp. At most one level-up happens per call, and leftover exp carries
-    /// over. For example 150 of 180 plus 100 gives level + 1 with 70 exp. The next requirement then
-    /// becomes level * 180, not the array value.
+    /// over. For example 100 of 150 plus 100 gives level + 1 with 50 exp. The next requirement then
+    /// comes from expNeededArray, as in Awake and Player.
     /// </summary>
     public void goldAndExp()
     {
@@ -161,7 +160,7 @@ public class Menu : MonoBehaviour
                 playerExp = playerExp - playerExpNeeded;
                 playerLevel += 1;
                 playerStats.SPlayerLevel = playerLevel;
-                playerExpNeeded = playerLevel * 180;
+                playerExpNeeded = playerStats.expNeededArray[playerLevel];
                 playerStats.SPlayerExpNeeded = (int)playerExpNeeded;
 
                 

@@ -197,12 +197,12 @@ public class MultiplayerCamera : NetworkBehaviour
 
     public void shootBullet()
     {
-
+        trackedObject.GetComponent<PlayerInMulti>().bullets();
     }
 
     public void shootMissile()
     {
-
+        trackedObject.GetComponent<PlayerInMulti>().missiles();
     }
 
     public void flipCamera()

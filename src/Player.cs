@@ -224,9 +224,8 @@ public class Player : MonoBehaviour
 
     public void getGold(int value)
     {
-        // Column 7 is divided by 100 in integer math before the multiply, so 100 gives a factor of
-        // 1.
-        gold += value* (playerStats.vehiclesStats[playerStats.vehicleNumber, 7]/100);
+        // Column 7 is a gold percentage, multiplied before the integer divide so 130 gives +30 %.
+        gold += value * playerStats.vehiclesStats[playerStats.vehicleNumber, 7] / 100;
         goldText.text = gold.ToString();
     }
 
@@ -381,8 +380,8 @@ public class Player : MonoBehaviour
 
     void playerExpUpdated()
     {
-        // The threshold comes from the static SPlayerLevel, not the local playerLevel.
-        playerExpNeeded = playerStats.expNeededArray[playerStats.SPlayerLevel];
+        // The threshold follows the local playerLevel, which increasingExpBar raises before calling this.
+        playerExpNeeded = playerStats.expNeededArray[playerLevel];
     }
 
     void playerLevelIconUpdated()

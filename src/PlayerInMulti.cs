@@ -268,7 +268,7 @@ public class PlayerInMulti : NetworkBehaviour  {
 
     public void getGold(int value)
     {
-        gold += value * (playerStats.vehiclesStats[playerStats.vehicleNumber, 7] / 100);
+        gold += value * playerStats.vehiclesStats[playerStats.vehicleNumber, 7] / 100;
         goldText.text = gold.ToString();
     }
 
@@ -319,7 +319,7 @@ public class PlayerInMulti : NetworkBehaviour  {
             playSound(getMissileHitSound);
             if (GameObject.FindWithTag("EnemyBoss") != null)
             {
-                playerGetHit(FindObjectOfType<enemyBoss>().normalAttackDamage);
+                playerGetHit(FindObjectOfType<enemyBoss>().missileAttackDamage);
             }
             else return;  
         }
