@@ -112,6 +112,8 @@ public static class Scenes
         GameObject deathCanvas = Obj("deathCanvas", canvas);
         Set(player, "deathCanvas", deathCanvas);
         Set(player, "scoreText", Obj("scoreText", deathCanvas).AddComponent<Text>());
+        Set(player, "alert", Obj("alert", canvas, false));
+        Set(player, "expStar", Obj("expStar", canvas, false));
         Set(guns, "bullet", Enumerable.Range(0, 3).Select(i => Prefab("bullet", "Bullet", false, typeof(bulletDelayedDestroy))).ToArray());
         Set(guns, "missile", Enumerable.Range(0, 3).Select(i => Prefab("missile", "Missile", false, typeof(missileDelayedDestroy))).ToArray());
         Wire(player, canvas);
