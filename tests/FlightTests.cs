@@ -1,0 +1,191 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class FlightTests : GameTest
+{
+    static int Moving(string tag) => GameObject.FindGameObjectsWithTag(tag).Count(b => b.GetComponent<Rigidbody2D>().velocity.magnitude > 0);
+    static float Health() => Obj("healthBar").GetComponent<Image>().fillAmount;
+    static float Private(object script, string field) => (float)script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+
+    [Fact]
+    public void Job16_Flight()
+    {
+        Load("game");
+        Transform player = Obj("Player").transform;
+        Do("wait 1");
+        Assert.InRange(player.position.x, 5, 10);
+        Assert.InRange(Obj("Main Camera").transform.position.x - player.position.x, 4.5f, 5.5f);
+        Assert.Equal(((int)player.position.x).ToString(), Text("distanceText"));
+        Do("axis 1", "wait 1.5");
+        Assert.True(player.position.y > 2.5f && Shown("alert") && Health() < 1);
+        Do("axis -1", "wait 1");
+        Assert.False(Shown("alert"));
+        Do("wait 4");
+        Assert.True(Shown("deathCanvas") && Obj("Player") == null);
+        Load("game");
+        Do("axis 1", "wait 3.5");
+        Assert.True(Shown("deathCanvas") && Obj("Player") == null);
+        Load("game");
+        Do("axis 0");
+        Obj("Player").transform.position = new Vector3(998, 0);
+        Assert.Contains("messageText: ROUND: 2", Do("wait 0.5"));
+        Assert.InRange(Obj("Player").transform.position.x, 0, 5);
+    }
+
+    [Fact]
+    public void Job17_Shooting()
+    {
+        playerStats.SPlayerMissiles = 2;
+        Load("game");
+        Image gauge = Obj("bulletFillImage").GetComponent<Image>();
+        Do("bulletsStooting.bulletShoot", "bulletsStooting.bulletShoot");
+        Assert.Equal(1, Moving("Bullet"));
+        Assert.InRange(gauge.fillAmount, 0.5f, 0.99f);
+        Do("wait 0.4");
+        Assert.Equal(0, gauge.fillAmount);
+        Do("bulletsStooting.missileShoot");
+        Assert.Equal(("1", 1, 1), (Text("missilesText"), playerStats.SPlayerMissiles, Moving("Missile")));
+        Do("wait 2.2", "bulletsStooting.missileShoot", "wait 2.2", "bulletsStooting.missileShoot");
+        Assert.Equal(("0", 0), (Text("missilesText"), Moving("Missile")));
+    }
+
+    [Fact]
+    public void BulletsPerVehicleAndHiddenPower()
+    {
+        foreach (var (vehicle, hidden, bullets) in new[] { (2, 0, 2), (5, 0, 3), (5, 1, 4) })
+        {
+            Restart();
+            playerStats.vehicleNumber = vehicle;
+            playerStats.hiddenPowerOnVehicle[vehicle] = hidden;
+            Load("game");
+            Do("bulletsStooting.bulletShoot");
+            Assert.Equal(bullets, Moving("Bullet"));
+        }
+    }
+
+    [Fact]
+    public void Job18_Enemies()
+    {
+        playerStats.SPlayerExp = 145;
+        Load("game");
+        Enemy first = Find<Enemy>();
+        Do("wait 5");
+        Assert.True(first == null && Health() < 1);
+        Enemy second = Find<Enemy>();
+        for (int i = 0; i < 12; i++) Do("bulletsStooting.bulletShoot", "wait 0.3");
+        Assert.Equal(1, second.enemyDead);
+        Assert.True(int.Parse(Text("goldText")) >= 7 + 5);
+        Assert.Equal("2", Text("levelText"));
+        Do("Kamera.returnButton");
+        Assert.Equal((2, 300), (playerStats.SPlayerLevel, playerStats.SPlayerExpNeeded));
+    }
+
+    [Fact]
+    public void Job19_BossFight()
+    {
+        playerStats.SPlayerMissiles = 3;
+        Load("game");
+        Obj("Player").transform.position = new Vector3(125, 0);
+        Do("wait 3");
+        Assert.True(Find<Kamera>().bossFight && Health() < 1);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
+        Do("bulletsStooting.missileShoot", "wait 1");
+        Assert.Contains(">1</color> 'ST BOSS", Text("bossFightMessageText"));
+        Player player = Find<Player>();
+        Assert.Equal((1.5f, 1, false), (player.difficulty, player.bossMeterIndex, Find<Kamera>().bossFight));
+        Assert.Null(GameObject.FindWithTag("EnemyBoss"));
+    }
+
+    [Fact]
+    public void Job20_Death()
+    {
+        Load("game");
+        Do("axis -1", "wait 3", "axis 0");
+        int score = playerStats.mapScore[0];
+        Assert.True(Shown("deathCanvas") && !Shown("returnButton") && score > 0);
+        Assert.Contains("NEW HIGHSCORE!!!</size> <color=#d94646><size=30>" + score, Text("scoreText"));
+        Assert.Equal(score, playerStats.highScore);
+        Do("Kamera.restartButton", "wait 0.1");
+        Assert.True(Obj("Player") != null && !Shown("deathCanvas"));
+        Do("Kamera.returnButton", "wait 1");
+        Assert.Equal(score.ToString(), Text("highscoreText"));
+        Restart();
+        Assert.Equal(score, playerStats.mapScore[0]);
+    }
+
+    [Fact]
+    public void Job21_DeathScreenMissilePurchase()
+    {
+        playerStats.SPlayerGold = 100;
+        Load("game");
+        Do("axis -1", "wait 3", "axis 0");
+        int gold = playerStats.SPlayerGold;
+        Do("Kamera.missileButton");
+        Assert.Equal((1, gold - 50, "1"), (playerStats.SPlayerMissiles, playerStats.SPlayerGold, Text("missilesText")));
+        Do("Kamera.restartButton", "wait 0.1");
+        Assert.Equal("1", Text("missilesText"));
+    }
+
+    [Fact]
+    public void DeathSavesANewHighScoreButNotALowerOne()
+    {
+        playerStats.mapScore[0] = playerStats.highScore = 1000;
+        Load("game");
+        Do("axis -1", "wait 3", "axis 0");
+        Assert.StartsWith("YOUR SCORE: ", Text("scoreText"));
+        Assert.Equal(1000, playerStats.mapScore[0]);
+        playerStats.mapScore[0] = 5;
+        Load("game");
+        Do("axis -1", "wait 3", "axis 0");
+        Assert.StartsWith("<size=25>NEW HIGHSCORE!!!", Text("scoreText"));
+        Assert.Equal(1000, playerStats.highScore);
+        Restart();
+        Assert.InRange(playerStats.mapScore[0], 6, 999);
+    }
+
+    [Fact]
+    public void BossMeterClearsTheMapAtTen()
+    {
+        playerStats.BackgroundChoice = 1;
+        Load("game");
+        Player player = Find<Player>();
+        for (int i = 0; i < 9; i++) player.bossMeterUpdate();
+        Assert.Equal(0, playerStats.mapCleared[1]);
+        player.bossMeterUpdate();
+        Assert.Equal(1, playerStats.mapCleared[1]);
+        Do("Kamera.returnButton");
+        Restart();
+        Assert.Equal(1, playerStats.mapCleared[1]);
+    }
+
+    [Fact]
+    public void DamageAndRewardsScaleWithTheMap()
+    {
+        foreach (var (map, damage, gold, bossDamage, bossGold) in new[] { (0, 10f, 7f, 12f, 30f), (3, 15f, 17.5f, 18f, 75f) })
+        {
+            playerStats.BackgroundChoice = map;
+            Load("game");
+            Enemy enemy = Find<Enemy>();
+            enemyBoss boss = Find<enemyBoss>();
+            Assert.Equal((damage, damage * 2, gold), (enemy.normalAttackDamage, enemy.missileAttackDamage, Private(enemy, "goldDrop")));
+            Assert.Equal((bossDamage, bossGold), (boss.normalAttackDamage, Private(boss, "goldDrop")));
+        }
+    }
+
+    [Fact]
+    public void BigVehiclesEarnTheirGoldPercentage()
+    {
+        playerStats.vehicleNumber = 5;
+        Load("game");
+        int gold = int.Parse(Text("goldText"));
+        Find<Player>().getGold(10);
+        Assert.Equal(gold + 13, int.Parse(Text("goldText")));
+        Load("multiplayerArena");
+        gold = int.Parse(Text("goldText"));
+        Find<PlayerInMulti>().getGold(10);
+        Assert.Equal(gold + 13, int.Parse(Text("goldText")));
+    }
+}
