@@ -177,11 +177,11 @@ public static class Scenes
         GameObject player = Prefab(name, "Untagged", false);
         player.AddComponent<SpriteRenderer>();
         GameObject playerCanvas = Obj("canvasPlayer", player, false);
-        Wire(player.AddComponent<PlayerInMulti>(), playerCanvas);
         MultiplayerBulletShooting guns = player.AddComponent<MultiplayerBulletShooting>();
         Set(guns, "bullet", Enumerable.Range(0, 3).Select(i => Prefab("bullet", "Bullet", false)).ToArray());
         Set(guns, "missile", Enumerable.Range(0, 3).Select(i => Prefab("missile", "Missile", false)).ToArray());
         Wire(guns, playerCanvas);
+        Wire(player.AddComponent<PlayerInMulti>(), playerCanvas);
         Set(player.AddComponent<PlayerMutliInit>(), "canvasPlayer", playerCanvas);
         return player;
     }

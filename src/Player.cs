@@ -380,7 +380,7 @@ public class Player : MonoBehaviour
 
     void playerExpUpdated()
     {
-        // The threshold follows the local playerLevel, which increasingExpBar raises before calling this.
+        // The threshold follows the local playerLevel, raised by increasingExpBar before this call.
         playerExpNeeded = playerStats.expNeededArray[playerLevel];
     }
 

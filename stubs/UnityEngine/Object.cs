@@ -92,7 +92,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
     }
