@@ -82,13 +82,18 @@ public static class Host
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
     }
 
-    /// <summary>The active texts and pictures of the scene, then the game's log since the last command.</summary>
+    /// <summary>
+    /// The active texts, pictures and bars of the scene, with their colour where it isn't white, then
+    /// the game's log since the last command.
+    /// </summary>
     public static string Screen()
     {
         StringBuilder screen = new StringBuilder("[" + Engine.sceneName + "]");
         foreach (Graphic g in UnityEngine.Object.FindObjectsOfType<Graphic>())
         {
             string shown = g is Text text ? text.text : (g as Image)?.sprite?.name;
+            if (g is Image image && image.fillAmount < 1) shown = (shown + " " + (int)Math.Round(image.fillAmount * 100) + "%").Trim();
+            if (!string.IsNullOrEmpty(shown) && !g.color.Equals(Color.white)) shown += " (" + g.color + ")";
             if (!string.IsNullOrEmpty(shown)) screen.Append("\n  " + g.gameObject.name + ": " + shown.Replace("\n", " "));
         }
         foreach (string message in Debug.messages) screen.Append("\n  log: " + message);
