@@ -145,8 +145,7 @@ public static class Scenes
         Set(((GameObject)Get(boss, "missile")).GetComponent<bossMissileDelayedDestroy>(), "destroyEffect", explosion);
         Wire(boss, canvas);
 
-        Zone("Ground", "Ground", 0, -5.5f, 100000, 1);
-        Zone("Top", "topCollider", 0, 6.5f, 100000, 1);
+        Borders();
         Zone("Clouds", "Clouds", 200, 4, 400, 2);
         Zone("rotateCollider", "rotateCollider", 1000, 0, 1, 100);
         MessageBox(Obj("messageBox"), canvas);
@@ -168,8 +167,7 @@ public static class Scenes
         MessageBox(arena, canvas);
         Obj("PlayerSpawner").AddComponent<PlayerSpawner>().playerPrefab = Enumerable.Range(1, 6).Select(i => ArenaPlayer("PlayerMulti" + i)).ToArray();
         Obj("HostGame").AddComponent<HostGame>();
-        Zone("Ground", "Ground", 0, -5.5f, 100000, 1);
-        Zone("Top", "topCollider", 0, 6.5f, 100000, 1);
+        Borders();
     }
 
     static GameObject ArenaPlayer(string name)
@@ -229,6 +227,13 @@ public static class Scenes
         BoxCollider2D box = go.AddComponent<BoxCollider2D>();
         box.isTrigger = trigger;
         box.size = new Vector2(width, height);
+    }
+
+    /// <summary>The ground and the top, which kill what flies into them.</summary>
+    static void Borders()
+    {
+        Zone("Ground", "Ground", 0, -5.5f, 100000, 1);
+        Zone("Top", "topCollider", 0, 6.5f, 100000, 1);
     }
 
     static void Zone(string name, string tag, float x, float y, float width, float height)

@@ -1,12 +1,9 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class ArenaTests : GameTest
 {
-    static int Moving(string tag) => GameObject.FindGameObjectsWithTag(tag).Count(b => b.GetComponent<Rigidbody2D>().velocity.magnitude > 0);
-
     [Fact]
     public void Job22_MultiplayerLobby()
     {

@@ -6,7 +6,6 @@ using Xunit;
 
 public class FlightTests : GameTest
 {
-    static int Moving(string tag) => GameObject.FindGameObjectsWithTag(tag).Count(b => b.GetComponent<Rigidbody2D>().velocity.magnitude > 0);
     static float Health() => Obj("healthBar").GetComponent<Image>().fillAmount;
     static float Private(object script, string field) => (float)script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
 

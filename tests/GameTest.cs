@@ -51,6 +51,7 @@ public abstract class GameTest : IDisposable
     protected static string Text(string name) => Obj(name)?.GetComponent<Text>().text;
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
     protected static bool Shown(string name) => Obj(name) != null;
+    protected static int Moving(string tag) => GameObject.FindGameObjectsWithTag(tag).Count(b => b.GetComponent<Rigidbody2D>().velocity.magnitude > 0);
 
     public void Dispose()
     {
