@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -161,12 +162,15 @@ public class FlightTests : GameTest
     }
 
     [Fact]
-    public void DamageAndRewardsScaleWithTheMap()
+    public void DamageAndRewardsScaleWithMapAndDifficulty()
     {
-        foreach (var (map, damage, gold, bossDamage, bossGold) in new[] { (0, 10f, 7f, 12f, 30f), (3, 15f, 17.5f, 18f, 75f) })
+        foreach (var (map, difficulty, damage, gold, bossDamage, bossGold) in new[] { (0, 1f, 10f, 7f, 12f, 30f), (3, 2f, 30f, 35f, 36f, 150f) })
         {
             playerStats.BackgroundChoice = map;
-            Load("game");
+            SceneManager.LoadScene("game");
+            Engine.Frame();
+            Find<Player>().difficulty = difficulty;
+            Engine.Frame();
             Enemy enemy = Find<Enemy>();
             enemyBoss boss = Find<enemyBoss>();
             Assert.Equal((damage, damage * 2, gold), (enemy.normalAttackDamage, enemy.missileAttackDamage, Private(enemy, "goldDrop")));
