@@ -50,10 +50,7 @@ public static class Scenes
     static void Shop()
     {
         GameObject canvas = Obj("Canvas");
-        GameObject shopObject = Obj("Shop");
-        shopObject.AddComponent<AudioSource>();
-        Shop shop = shopObject.AddComponent<Shop>();
-        MessageBox(shopObject, canvas);
+        Shop shop = Page<Shop>(canvas);
         Set(shop, "panels", Enumerable.Range(1, 4).Select(i => Obj("panel" + i, canvas, i == 1)).ToArray());
         Set(shop, "selectedVehicle", Enumerable.Range(1, 6).Select(i => Obj("selectedVehicle" + i, canvas, false)).ToArray());
         Set(shop, "selectedBackground", Enumerable.Range(1, 4).Select(i => Obj("selectedBackground" + i, canvas, false)).ToArray());
@@ -86,11 +83,7 @@ public static class Scenes
     static void PowerUps()
     {
         GameObject canvas = Obj("Canvas");
-        GameObject page = Obj("powerUpsPage");
-        page.AddComponent<AudioSource>();
-        powerUpsPage powerUps = page.AddComponent<powerUpsPage>();
-        MessageBox(page, canvas);
-        Wire(powerUps, canvas);
+        Wire(Page<powerUpsPage>(canvas), canvas);
         GameObject panel = Obj("powerPanel", canvas, false);
         Obj("powerPanelText", panel).AddComponent<Text>().text = "POWER POINTS LIMIT: MAP 1 - 80, MAP 2 - 140, MAPS 3 AND 4 - NONE";
         Set(Obj("powerPanelInfo", canvas).AddComponent<powerPanelInfo>(), "powerPanel", panel);
@@ -241,6 +234,16 @@ public static class Scenes
         BoxCollider2D box = Obj(name, null, true, tag, x, y).AddComponent<BoxCollider2D>();
         box.isTrigger = true;
         box.size = new Vector2(width, height);
+    }
+
+    /// <summary>A screen's script, with the click sound and the message box on its object.</summary>
+    static T Page<T>(GameObject canvas) where T : Component, new()
+    {
+        GameObject page = Obj(typeof(T).Name);
+        page.AddComponent<AudioSource>();
+        T script = page.AddComponent<T>();
+        MessageBox(page, canvas);
+        return script;
     }
 
     static messageBox MessageBox(GameObject owner, GameObject canvas)
