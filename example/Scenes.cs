@@ -35,6 +35,7 @@ public static class Scenes
         GameObject scoresPanel = Obj("scoresCanvas", canvas, false);
         Scoreboard scores = scoresPanel.AddComponent<Scoreboard>();
         Set(scores, "infoAndSettingsButtons", buttons);
+        Ribbons(scores, scoresPanel);
         Wire(scores, scoresPanel);
         GameObject menuObject = Obj("Menu");
         menuObject.AddComponent<AudioSource>();
@@ -57,6 +58,7 @@ public static class Scenes
         GameObject popUp = Obj("popUpWindowCanvas", canvas);
         Set(shop, "popUpText", Obj("popUpText", popUp).AddComponent<Text>());
         Set(shop, "popUpWindowCanvas", popUp);
+        Ribbons(shop, canvas);
         Wire(shop, canvas);
         GameObject info = Obj("infoCanvas", canvas, false);
         infoShowing firstVehicle = null;
@@ -107,7 +109,9 @@ public static class Scenes
         Set(player, "scoreText", Obj("scoreText", deathCanvas).AddComponent<Text>());
         Set(player, "alert", Obj("alert", canvas, false));
         Set(player, "expStar", Obj("expStar", canvas, false));
-        Set(guns, "bullet", Enumerable.Range(0, 3).Select(i => Prefab("bullet", "Bullet", false, typeof(bulletDelayedDestroy))).ToArray());
+        GameObject[] bullets = Enumerable.Range(0, 3).Select(i => Prefab("bullet", "Bullet", false, typeof(bulletDelayedDestroy))).ToArray();
+        foreach (GameObject bullet in bullets) bullet.GetComponent<bulletDelayedDestroy>().delayedDestroy = 4;
+        Set(guns, "bullet", bullets);
         Set(guns, "missile", Enumerable.Range(0, 3).Select(i => Prefab("missile", "Missile", false, typeof(missileDelayedDestroy))).ToArray());
         Wire(player, canvas);
         Wire(guns, canvas);
@@ -118,6 +122,9 @@ public static class Scenes
         Kamera kamera = camera.AddComponent<Kamera>();
         Set(kamera, "deltaX", 5f);
         kamera.trackedObject = playerObject.transform;
+        GameObject priceCanvas = Obj("missilesPriceCanvas", canvas);
+        Set(kamera, "missilesPriceCanvas", priceCanvas);
+        Set(kamera, "priceText", Obj("priceText", priceCanvas).AddComponent<Text>());
         GameObject win = Obj("bossFIghtWinMessageCanvas", canvas);
         Set(kamera, "bossFIghtWinMessageCanvas", win);
         Set(kamera, "bossFightMessageText", Obj("bossFightMessageText", win).AddComponent<Text>());
@@ -132,11 +139,14 @@ public static class Scenes
             Set(((GameObject)Get(enemy, "missile")).GetComponent<enemyMissileDelayedDestroy>(), "destroyEffect", explosion);
             Wire(enemy, canvas);
         }
-        enemyBoss boss = Ship("EnemyBoss", 150, typeof(enemyBoss), typeof(bossScout), 30).GetComponent<enemyBoss>();
-        Set(boss, "bullet", Prefab("bossBullet", "bossBullet", true, typeof(bossBulletDelayedDestroy)));
-        Set(boss, "missile", Prefab("bossMissile", "bossMissile", true, typeof(bossMissileDelayedDestroy)));
-        Set(((GameObject)Get(boss, "missile")).GetComponent<bossMissileDelayedDestroy>(), "destroyEffect", explosion);
-        Wire(boss, canvas);
+        for (int x = 150; x < 650; x += 50)
+        {
+            enemyBoss boss = Ship("EnemyBoss", x, typeof(enemyBoss), typeof(bossScout), 30).GetComponent<enemyBoss>();
+            Set(boss, "bullet", Prefab("bossBullet", "bossBullet", true, typeof(bossBulletDelayedDestroy)));
+            Set(boss, "missile", Prefab("bossMissile", "bossMissile", true, typeof(bossMissileDelayedDestroy)));
+            Set(((GameObject)Get(boss, "missile")).GetComponent<bossMissileDelayedDestroy>(), "destroyEffect", explosion);
+            Wire(boss, canvas);
+        }
 
         Borders();
         Zone("Clouds", "Clouds", 200, 4, 400, 2);
@@ -186,19 +196,33 @@ public static class Scenes
         }
     }
 
-    /// <summary>An enemy or boss ahead of the player, with its scout as a child trigger around it.</summary>
+    /// <summary>An enemy or boss ahead of the player, with its scout as a child trigger around it and its health bar.</summary>
     static GameObject Ship(string tag, float x, Type script, Type scout, float reach)
     {
         GameObject ship = Obj(tag, null, true, tag, x);
         Body(ship, false, 1, 1);
         ship.AddComponent<SpriteRenderer>();
         ship.AddComponent<Animator>();
-        ship.AddComponent(script);
+        Component behaviour = ship.AddComponent(script);
         BoxCollider2D area = Obj("scout", ship, true, "Untagged", x).AddComponent<BoxCollider2D>();
         area.isTrigger = true;
         area.size = new Vector2(reach, 12);
         area.gameObject.AddComponent(scout);
+        GameObject bar = Obj("hpBarDisabled", ship, true, "Untagged", x);
+        Set(behaviour, "hpBarDisabled", bar);
+        Set(behaviour, "healthBar", Obj("healthBar", bar, true, "Untagged", x).AddComponent<Image>());
         return ship;
+    }
+
+    /// <summary>The cleared-map ribbons: pictures that the script shows while their map is cleared.</summary>
+    static void Ribbons(Component script, GameObject root)
+    {
+        for (int i = 1; i <= 4; i++)
+        {
+            GameObject ribbon = Obj("map" + i + "ClearRibbon", root);
+            ribbon.AddComponent<Image>().sprite = new Sprite("clearRibbon");
+            Set(script, ribbon.name, ribbon);
+        }
     }
 
     /// <summary>A prefab; with a trigger flag it also gets a body, as projectiles do.</summary>

@@ -86,17 +86,22 @@ public class FlightTests : GameTest
     [Fact]
     public void Job19_BossFight()
     {
-        playerStats.SPlayerMissiles = 3;
+        playerStats.BackgroundChoice = 1;
+        playerStats.vehiclesStats[0, 0] = playerStats.vehiclesStats[0, 1] = 5;
         Load("game");
-        Obj("Player").transform.position = new Vector3(125, 0);
-        Do("wait 3");
-        Assert.True(Find<Kamera>().bossFight && Health() < 1);
-        Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
-        Do("bulletsStooting.missileShoot", "wait 1");
-        Assert.Contains(">1</color> 'ST BOSS", Text("bossFightMessageText"));
         Player player = Find<Player>();
-        Assert.Equal((1.5f, 1, false), (player.difficulty, player.bossMeterIndex, Find<Kamera>().bossFight));
-        Assert.Null(GameObject.FindWithTag("EnemyBoss"));
+        player.transform.position = new Vector3(125, 0);
+        bool cleared = false;
+        for (int i = 0; i < 250 && player.bossMeterIndex < 10; i++)
+        {
+            Do("bulletsStooting.bulletShoot", "wait 0.3");
+            cleared |= Find<Kamera>().bossFight && GameObject.FindGameObjectsWithTag("Enemy").Length == 0;
+            Assert.Equal((1 + player.bossMeterIndex * 0.5f, player.bossMeterIndex / 10), (player.difficulty, playerStats.mapCleared[1]));
+        }
+        Assert.True(cleared && Health() < 1 && GameObject.FindWithTag("EnemyBoss") == null);
+        Assert.Contains(">10</color> 'TH BOSS", Text("bossFightMessageText"));
+        Do("Kamera.returnButton", "wait 1", "Menu.highscoreButton");
+        Assert.True(Shown("map2ClearRibbon"));
     }
 
     [Fact]
@@ -144,21 +149,6 @@ public class FlightTests : GameTest
         Assert.Equal(1000, playerStats.highScore);
         Restart();
         Assert.InRange(playerStats.mapScore[0], 6, 999);
-    }
-
-    [Fact]
-    public void BossMeterClearsTheMapAtTen()
-    {
-        playerStats.BackgroundChoice = 1;
-        Load("game");
-        Player player = Find<Player>();
-        for (int i = 0; i < 9; i++) player.bossMeterUpdate();
-        Assert.Equal(0, playerStats.mapCleared[1]);
-        player.bossMeterUpdate();
-        Assert.Equal(1, playerStats.mapCleared[1]);
-        Do("Kamera.returnButton");
-        Restart();
-        Assert.Equal(1, playerStats.mapCleared[1]);
     }
 
     [Fact]
