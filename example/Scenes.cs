@@ -61,6 +61,7 @@ public static class Scenes
         Ribbons(shop, canvas);
         Wire(shop, canvas);
         GameObject info = Obj("infoCanvas", canvas, false);
+        int[] powerPointsMax = { 60, 70, 110, 120, 250, 270 };
         infoShowing firstVehicle = null;
         for (int i = 0; i < 6; i++)
         {
@@ -68,24 +69,34 @@ public static class Scenes
             Set(vehicle, "infoCanvas", info);
             Set(vehicle, "vehicleNumber", i);
             Set(vehicle, "MYMissileCapInfo", (float)playerStats.vehicleMissilesMax[i]);
+            Set(vehicle, "MYPowerPointsMaxInfo", (float)powerPointsMax[i]);
             Share(firstVehicle ??= vehicle, vehicle, info);
         }
         string[] caps = { "80", "140", "NO LIMIT", "NO LIMIT" };
+        string[] drops = { "x1", "x1.5", "x2", "x2.5" };
+        GameObject mapInfo = Obj("mapInfoCanvas", canvas, false);
         infoShowingMap firstMap = null;
         for (int i = 0; i < 4; i++)
         {
             infoShowingMap map = Obj("map" + (i + 1) + "Info", canvas).AddComponent<infoShowingMap>();
-            Set(map, "infoCanvas", info);
+            Set(map, "infoCanvas", mapInfo);
             Set(map, "MYTitleInfo", "MAP " + (i + 1));
+            Set(map, "MYDifficultyInfo", "x" + (i + 1));
+            Set(map, "MYExpInfo", drops[i]);
+            Set(map, "MYGoldInfo", drops[i]);
             Set(map, "MYPowerPointsInfo", caps[i]);
-            Share(firstMap ??= map, map, info);
+            Share(firstMap ??= map, map, mapInfo);
         }
     }
 
     static void PowerUps()
     {
         GameObject canvas = Obj("Canvas");
-        Wire(Page<powerUpsPage>(canvas), canvas);
+        powerUpsPage page = Page<powerUpsPage>(canvas);
+        GameObject hiddenPowerButton = Obj("hiddenPowerButton", canvas);
+        Set(page, "hiddenPowerButton", hiddenPowerButton);
+        Set(page, "hiddenPowerPriceText", Obj("hiddenPowerPriceText", hiddenPowerButton).AddComponent<Text>());
+        Wire(page, canvas);
         GameObject panel = Obj("powerPanel", canvas, false);
         Obj("powerPanelText", panel).AddComponent<Text>().text = "POWER POINTS LIMIT: MAP 1 - 80, MAP 2 - 140, MAPS 3 AND 4 - NONE";
         Set(Obj("powerPanelInfo", canvas).AddComponent<powerPanelInfo>(), "powerPanel", panel);

@@ -191,6 +191,7 @@ public class Menu : MonoBehaviour
         goldText.text = playerStats.SPlayerGold.ToString();
         missilesText.text = playerStats.SPlayerMissiles.ToString();
         gemText.text = playerStats.SPlayerGems.ToString();
+        LevelText.text = playerStats.SPlayerLevel.ToString();
         // Fill ratio of the exp bar; a zero requirement would divide by zero.
         playerExpImage.fillAmount = playerExp / playerExpNeeded;
 

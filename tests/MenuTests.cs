@@ -43,7 +43,7 @@ public class MenuTests : GameTest
         Do("Menu.goldAndExp");
         Assert.Equal((200, 100, 1), (playerStats.SPlayerGold, playerStats.SPlayerExp, playerStats.SPlayerLevel));
         Do("Menu.goldAndExp");
-        Assert.Equal((400, 50, 2), (playerStats.SPlayerGold, playerStats.SPlayerExp, playerStats.SPlayerLevel));
+        Assert.Equal((400, 50, 2, "2"), (playerStats.SPlayerGold, playerStats.SPlayerExp, playerStats.SPlayerLevel, Text("LevelText")));
         Assert.Equal(300, playerStats.SPlayerExpNeeded);
         Do("Menu.goldAndExp", "Menu.goldAndExp", "Menu.goldAndExp");
         Assert.Equal((50, 3), (playerStats.SPlayerExp, playerStats.SPlayerLevel));

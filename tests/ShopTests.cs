@@ -102,11 +102,11 @@ public class ShopTests : GameTest
         playerStats.vehiclesStats[4, 1] = 1;
         Load("shop");
         Do("press vehicle5Info");
-        Assert.Equal(("Falcon", "337", "1230", "4.02"), (Text("titleInfo"), Text("powerInfo"), Text("healthInfo"), Text("speedInfo")));
+        Assert.Equal(("Falcon", "337", "1230", "4.02", "250"), (Text("titleInfo"), Text("powerInfo"), Text("healthInfo"), Text("speedInfo"), Text("powerPointsMaxInfo")));
         Do("release vehicle5Info");
         Assert.False(Shown("infoCanvas"));
         Do("press map2Info");
-        Assert.Equal(("MAP 2", "140"), (Text("TitleInfo"), Text("PowerPointsInfo")));
+        Assert.Equal(("MAP 2", "140", "x2", "x1.5", null), (Text("TitleInfo"), Text("PowerPointsInfo"), Text("DifficultyInfo"), Text("GoldInfo"), Text("titleInfo")));
         Load("powerUps");
         Do("press powerPanelInfo");
         Assert.True(Shown("powerPanel"));

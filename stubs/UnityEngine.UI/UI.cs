@@ -29,7 +29,9 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite { get; set; }
-        public float fillAmount { get; set; } = 1;
+        private float fill = 1;
+        /// <summary>Kept within 0 to 1, as in Unity.</summary>
+        public float fillAmount { get => fill; set => fill = System.Math.Clamp(value, 0f, 1f); }
     }
 
     /// <summary>Holds a mesh as a list of triangles, three vertices each.</summary>
