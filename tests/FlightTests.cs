@@ -91,14 +91,14 @@ public class FlightTests : GameTest
         Load("game");
         Player player = Find<Player>();
         player.transform.position = new Vector3(125, 0);
-        bool cleared = false;
+        bool enemiesCleared = false;
         for (int i = 0; i < 250 && player.bossMeterIndex < 10; i++)
         {
             Do("bulletsStooting.bulletShoot", "wait 0.3");
-            cleared |= Find<Kamera>().bossFight && GameObject.FindGameObjectsWithTag("Enemy").Length == 0;
+            enemiesCleared |= Find<Kamera>().bossFight && GameObject.FindGameObjectsWithTag("Enemy").Length == 0;
             Assert.Equal((1 + player.bossMeterIndex * 0.5f, player.bossMeterIndex / 10), (player.difficulty, playerStats.mapCleared[1]));
         }
-        Assert.True(cleared && Health() < 1 && GameObject.FindWithTag("EnemyBoss") == null);
+        Assert.True(enemiesCleared && Health() < 1 && GameObject.FindWithTag("EnemyBoss") == null);
         Assert.Contains(">10</color> 'TH BOSS", Text("bossFightMessageText"));
         Do("Kamera.returnButton", "wait 1", "Menu.highscoreButton");
         Assert.True(Shown("map2ClearRibbon"));
