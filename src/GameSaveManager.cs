@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 
 public class GameSaveManager : MonoBehaviour {
 
-    int jakasLiczba = 50;
+    [SerializeField] int jakasLiczba = 50;
 
 	// Use this for initialization
 	void Start () {
@@ -52,7 +52,8 @@ public class GameSaveManager : MonoBehaviour {
 
         Debug.Log("ZAPISANA : " + jakasLiczba);
 
-        string json = JsonUtility.ToJson(jakasLiczba);
+        // JsonUtility writes an object's serialized fields, so the component is saved, not the bare int.
+        string json = JsonUtility.ToJson(this);
         file.Write(json);
         file.Close();
 
@@ -76,8 +77,14 @@ public class GameSaveManager : MonoBehaviour {
         if (File.Exists(Application.persistentDataPath + "/game_save/player_data/player_save"))
         {
             StreamReader file = File.OpenText(Application.persistentDataPath + "/game_save/player_data/player_save");
-            JsonUtility.FromJsonOverwrite(file.ReadToEnd(), jakasLiczba);
-            file.Close();
+            try
+            {
+                JsonUtility.FromJsonOverwrite(file.ReadToEnd(), this);
+            }
+            finally
+            {
+                file.Close();
+            }
             Debug.Log("LOAD GAME DONE");
 
             Debug.Log("PO : " + jakasLiczba);

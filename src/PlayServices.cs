@@ -18,6 +18,12 @@ public class PlayServices : MonoBehaviour
 
     private void Awake()
     {  
+        // A copy from a reloaded scene goes, so only one instance sets up the platform.
+        if (instance != null && instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         instance = this;
         DontDestroyOnLoad(gameObject);
     }

@@ -79,6 +79,7 @@ public class Player : MonoBehaviour
     public int distanceTraveled;
     public int bossFightDistance;
     public int bossFightDistanceAll;
+    int earlierRoundsDistance;
 
     int gold = playerStats.SPlayerGold;
     int playerLevel = playerStats.SPlayerLevel;
@@ -156,8 +157,8 @@ public class Player : MonoBehaviour
             if (!FindObjectOfType<Kamera>().bossFight)
             {
                 // Distance run during boss fights is subtracted, so the score only counts normal
-                // flight. At x = 500 with 120 boss metres, it shows 380.
-                distanceView = distanceTraveled-bossFightDistanceAll;
+                // flight. At x = 500 with 120 boss metres, it shows 380, plus the earlier rounds.
+                distanceView = earlierRoundsDistance + distanceTraveled-bossFightDistanceAll;
             } else if (FindObjectOfType<Kamera>().bossFight)
             {
                 bossFightDistance = (int)transform.position.x - bossMeetPosition;
@@ -298,10 +299,11 @@ public class Player : MonoBehaviour
             }
         }
         // Passing this collider wraps the player back to x = 0, which also restarts
-        // distanceTraveled for the new round.
+        // distanceTraveled for the new round; the score keeps the rounds before it.
         if (collision.tag == "rotateCollider")
         {
             roundNumber++;
+            earlierRoundsDistance += distanceTraveled;
             FindObjectOfType<messageBox>().GetComponent<messageBox>().messageShow("ROUND: "+roundNumber);
             gameObject.transform.position = new Vector3(0, transform.position.y);
         }
@@ -536,18 +538,19 @@ public class Player : MonoBehaviour
 
     IEnumerator increasingExpBar(float value)
     {
-        // Climbs 2 per step. On level-up the threshold is taken off both current and target, so
-        // overflow carries: at 140 of 150 with 20 gained, it levels up and ends at 10.
-        float exp = playerExp + value;
-        while (playerExp < exp)
+        // Climbs 2 per step until this gain is used up, so gains running at once each add their
+        // own. On level-up the threshold is taken off, so overflow carries: at 140 of 150 with 20
+        // gained, it levels up and ends at 10. It stops at the maximum level.
+        float exp = value;
+        while (exp > 0 && playerLevel < playerStats.playerMaxLevel)
         {
             playerExp+=2;
+            exp -= 2;
             playerExpImage.fillAmount = playerExp / playerExpNeeded;
             if (playerExp>=playerExpNeeded)
             {
                 playSound(levelUpSound);
                 StartCoroutine(expStarVisualEffect());
-                exp -= playerExpNeeded;
                 playerExp -= playerExpNeeded;
                 playerLevel++;
                 playerLevelIconUpdated();

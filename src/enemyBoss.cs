@@ -210,7 +210,7 @@ public class enemyBoss : MonoBehaviour
         if (!TargetMarked)
         {
             // The boss drifts left at half of speed per second until the scout marks the player.
-            transform.Translate(transform.right * -1 * Time.deltaTime * 0.5f * speed);
+            transform.Translate(Vector3.right * -1 * Time.deltaTime * 0.5f * speed);
         }
         else if (TargetMarked)
         {
@@ -313,6 +313,14 @@ public class enemyBoss : MonoBehaviour
         canMove = false;
         jet.SetActive(false);
         anim.SetBool("isDestroyed", true);
+        StartCoroutine(destroyAfterAnimation());
+    }
+
+    private IEnumerator destroyAfterAnimation()
+    {
+        // The animator enters the destroyed state on its next update, so its length is read a frame
+        // later.
+        yield return null;
         Destroy(this.gameObject, GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
     }
     private IEnumerator shootEffectCoroutine()

@@ -8,6 +8,7 @@ public class enemyScout : MonoBehaviour
     public Vector2 targetPosition;
     public bool targetMarked = false;
     public bool startShooting = false;
+    private IEnumerator locking;
 
     public Player TargetPlayer
     {
@@ -40,7 +41,8 @@ public class enemyScout : MonoBehaviour
             targetMarked = true;
             // Locking keeps targetMarked true for 1.5 s only, then clears it even if the player
             // stays inside the trigger. Re-entering starts a new lock.
-            StartCoroutine(lockingTarget());
+            locking = lockingTarget();
+            StartCoroutine(locking);
             targetPlayer = player;
         }
     }
@@ -50,7 +52,7 @@ public class enemyScout : MonoBehaviour
         Player player = collision.gameObject.GetComponent<Player>();
         if (player != null)
         {
-            StopCoroutine(lockingTarget());
+            StopCoroutine(locking);
             // Leaving the trigger drops both the lock and the tracked player at once.
             targetMarked = false;
             targetPlayer = null;

@@ -54,12 +54,12 @@ public class messageBox : MonoBehaviour
 
     }
     /// <summary>
-    /// These do not stop running coroutines, so an earlier 1-second hide can close the message
-    /// sooner.
+    /// Like messageShow, these stop a pending hide so an earlier timer can't close them sooner.
     /// </summary>
     public void winMessage()
     {
         yesOrNoButtons.SetActive(false);
+        StopAllCoroutines();
         canvasMessage.SetActive(true);
         messageText.text = "GRATULACJE WYGRYWASZ GRE !!!!";
         StartCoroutine(winShowTime());
@@ -68,6 +68,7 @@ public class messageBox : MonoBehaviour
     public void loseMessage()
     {
         yesOrNoButtons.SetActive(false);
+        StopAllCoroutines();
         canvasMessage.SetActive(true);
         messageText.text = "YOU ARE DEAD";
         StartCoroutine(loseShowTime());

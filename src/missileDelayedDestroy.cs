@@ -98,10 +98,14 @@ public class missileDelayedDestroy : MonoBehaviour
 
     /// <summary>
     /// Each destroying branch sets destroyed before freezing, which stops FixedUpdate steering and
-    /// keeps the timed coroutine from destroying a second time.
+    /// keeps the timed coroutine and later contacts from destroying or hitting a second time.
     /// </summary>
     void OnCollisionEnter2D(Collision2D collision)
     {
+        if (destroyed)
+        {
+            return;
+        }
         if (collision.gameObject.tag == "Enemy")
         {
             // playSound must run before destroyed is set, because it plays nothing once destroyed

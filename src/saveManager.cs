@@ -8,6 +8,12 @@ public class saveManager : MonoBehaviour
     public static saveManager instance;
     void Awake()
     {
+        // A copy from a reloaded scene goes, so the saved stats aren't loaded over the current ones.
+        if (instance != null && instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         instance = this;
         DontDestroyOnLoad(gameObject);
         loadStats();

@@ -33,6 +33,7 @@ public class FlightTests : GameTest
         Obj("Player").transform.position = new Vector3(998, 0);
         Assert.Contains("messageText: ROUND: 2", Do("wait 0.5"));
         Assert.InRange(Obj("Player").transform.position.x, 0, 5);
+        Assert.True(int.Parse(Text("distanceText")) > 998);
     }
 
     [Fact]
@@ -81,6 +82,26 @@ public class FlightTests : GameTest
         Assert.Equal("2", Text("levelText"));
         Do("Kamera.returnButton");
         Assert.Equal((2, 300), (playerStats.SPlayerLevel, playerStats.SPlayerExpNeeded));
+
+        Load("game");
+        Player player = Find<Player>();
+        enemyScout scout = Find<enemyScout>();
+        player.flyingSpeed = 0;
+        player.transform.position = new Vector3(23, 3);
+        Do("wait 1");
+        Assert.True(scout.targetMarked);
+        player.transform.position = new Vector3(0, 3);
+        Do("wait 0.1");
+        Assert.False(scout.targetMarked);
+        player.transform.position = new Vector3(23, 3);
+        Do("wait 0.6");
+        Assert.True(scout.targetMarked);
+        int exp = playerStats.SPlayerExp;
+        player.playerGetExp(100);
+        Do("wait 0.1");
+        player.playerGetExp(100);
+        Do("wait 3", "Kamera.returnButton");
+        Assert.Equal((2, exp + 200), (playerStats.SPlayerLevel, playerStats.SPlayerExp));
     }
 
     [Fact]

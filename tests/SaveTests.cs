@@ -90,9 +90,11 @@ public class SaveTests : GameTest
         GameSaveManager save = new GameObject("save").AddComponent<GameSaveManager>();
         save.saveGame();
         Assert.True(save.IsSaveFile());
-        Assert.Equal("50", File.ReadAllText(Path.Combine(Application.persistentDataPath, "game_save", "player_data", "player_save")));
+        string file = Path.Combine(Application.persistentDataPath, "game_save", "player_data", "player_save");
+        Assert.Equal("{\"jakasLiczba\":50}", File.ReadAllText(file));
+        File.WriteAllText(file, "{\"jakasLiczba\":7}");
         Debug.messages.Clear();
         save.loadGame();
-        Assert.Equal(new[] { "PRZED : 50", "LOAD GAME DONE", "PO : 50" }, Debug.messages);
+        Assert.Equal(new[] { "PRZED : 50", "LOAD GAME DONE", "PO : 7" }, Debug.messages);
     }
 }

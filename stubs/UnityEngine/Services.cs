@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 
@@ -64,17 +65,23 @@ namespace UnityEngine
         public static void DeleteAll() => Write(new Dictionary<string, string>());
     }
 
+    /// <summary>
+    /// Writes and reads an object's serialized fields (public or [SerializeField]) as a JSON object;
+    /// a primitive has none, so it gives "{}".
+    /// </summary>
     public static class JsonUtility
     {
         private static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
-        public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
+        private static IEnumerable<FieldInfo> Fields(object obj) => obj.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField)));
 
-        /// <summary>Writes the JSON's values into the public fields of the object given.</summary>
+        public static string ToJson(object obj) => JsonSerializer.Serialize(Fields(obj).ToDictionary(f => f.Name, f => f.GetValue(obj)), options);
+
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
-            object read = JsonSerializer.Deserialize(json, objectToOverwrite.GetType(), options);
-            foreach (FieldInfo f in objectToOverwrite.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-                f.SetValue(objectToOverwrite, f.GetValue(read));
+            using JsonDocument read = JsonDocument.Parse(json);
+            foreach (FieldInfo f in Fields(objectToOverwrite))
+                if (read.RootElement.TryGetProperty(f.Name, out JsonElement value))
+                    f.SetValue(objectToOverwrite, value.Deserialize(f.FieldType, options));
         }
     }
 
