@@ -90,12 +90,13 @@ public class MultiplayerBulletShooting : NetworkBehaviour
     {
         Debug.Log("SHOOTING BULLET: " + isLocalPlayer);
 
+        // Commands run on the server's copy too, and they play the shot's sound.
+        audioSource = GetComponent<AudioSource>();
+
         if (!isLocalPlayer)
         {
             return;
         }
-
-        audioSource = GetComponent<AudioSource>();
 
         checkBulletType();
 
@@ -239,8 +240,8 @@ public class MultiplayerBulletShooting : NetworkBehaviour
             rightDub.velocity = transform.right * bulletSpeed;
         }
 
-        // Number of networked bullets per vehicle: 0 and 1 fire one, 2 and 3 fire two, 4 and 5
-        // fire three; the hidden-power bullet is never spawned on the network.
+        // Number of networked bullets per vehicle, the ones positioned above: 0, 1 and 3 fire one,
+        // 2 and 4 fire two, 5 fires three; the hidden-power bullet is never spawned on the network.
         if (playerStats.vehicleNumber == 0)
         {
             NetworkServer.Spawn(shootRight);
@@ -257,13 +258,11 @@ public class MultiplayerBulletShooting : NetworkBehaviour
         else if(playerStats.vehicleNumber == 3)
         {
             NetworkServer.Spawn(shootRight);
-            NetworkServer.Spawn(shootRight2);
         }
         else if(playerStats.vehicleNumber == 4)
         {
             NetworkServer.Spawn(shootRight);
             NetworkServer.Spawn(shootRight2);
-            NetworkServer.Spawn(rightDuble);
         }
         else if(playerStats.vehicleNumber == 5)
         {
@@ -295,8 +294,8 @@ public class MultiplayerBulletShooting : NetworkBehaviour
         StartCoroutine(doubleAttackBlockBullets());
 
         playSound(missileShootSound);
-        // Decrements before instantiating; on a non-local instance usedMissile does nothing, so
-        // the count only drops where isLocalPlayer holds.
+        // Decrements before instantiating, on the server's copy too; the HUD and playerStats only
+        // change where isLocalPlayer holds.
         usedMissile();
 
         GameObject missileShoot = Instantiate(missile[0]);
@@ -332,12 +331,13 @@ public class MultiplayerBulletShooting : NetworkBehaviour
 
     void usedMissile()
     {
+        missileSize--;
+
         if (!isLocalPlayer)
         {
             return;
         }
 
-        missileSize--;
         bulletSizeUpdate();
         missileText.text = missileSize.ToString();
     }

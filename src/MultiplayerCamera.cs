@@ -99,7 +99,7 @@ public class MultiplayerCamera : NetworkBehaviour
                 // Camera stays at its own height and only tracks x, leading the target by deltaX
                 // in the facing direction.
                 transform.position = new Vector3(trackedObject.position.x + deltaX, transform.position.y, -10);
-                transform.rotation = new Quaternion(transform.rotation.x, 0, transform.rotation.z, 0);
+                transform.rotation = new Quaternion(transform.rotation.x, 0, transform.rotation.z, 1);
             }
             else if(!forward)
             {

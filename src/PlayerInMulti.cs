@@ -119,6 +119,10 @@ public class PlayerInMulti : NetworkBehaviour  {
         // checkEnemyRotation sets orientation in every branch, so its value is the one that holds.
         checkForStartingRotation();
         checkEnemyRotation();
+        // The remote copy is hit too, so it also gets its sound, sprite and full HP.
+        audioSource = GetComponent<AudioSource>();
+        spr = GetComponent<SpriteRenderer>();
+        playerHP = playerFullHP + bonusHealth;
         if (!isLocalPlayer)
         {
             return;
@@ -131,8 +135,6 @@ public class PlayerInMulti : NetworkBehaviour  {
         fullHPText = GameObject.Find("hpText").GetComponent<Text>();
         fullAttackText = GameObject.Find("attackText").GetComponent<Text>();
         healthBar = GameObject.Find("hpBar").GetComponent<Image>();
-
-        spr = GetComponent<SpriteRenderer>();
 
         checkForJetEffect();
 
@@ -154,9 +156,6 @@ public class PlayerInMulti : NetworkBehaviour  {
 
         playerLevelIconUpdated();
 
-        // Must follow the bonusHealth initializer. HP starts full.
-        playerHP = playerFullHP + bonusHealth;
-
         // At max level the bar is shown empty and no more exp is taken.
         if (playerLevel < playerStats.playerMaxLevel)
         {
@@ -167,7 +166,6 @@ public class PlayerInMulti : NetworkBehaviour  {
             playerExpImage.fillAmount = 0;
         }
 
-        audioSource = GetComponent<AudioSource>();
         fullHPText.text = "FULL HP: " + (playerFullHP + bonusHealth).ToString();
 
         fullAttackText.text = "ATK: " + FindObjectOfType<MultiplayerBulletShooting>().BulletDamage.ToString();
@@ -191,9 +189,9 @@ public class PlayerInMulti : NetworkBehaviour  {
         }
         else
         {
-            // The remote copy gets no input. It moves at a constant forward speed built from this
-            // machine's stats.
-            rb.velocity = new Vector3(flyingSpeed * vehicleSpeed * 0.3f, transform.position.y);
+            // The remote copy gets no input. It flies straight at a constant forward speed built
+            // from this machine's stats.
+            rb.velocity = new Vector3(flyingSpeed * vehicleSpeed * 0.3f, 0);
             Vector2 v = rb.velocity;
             transform.right = Vector3.Lerp(transform.right, v, Time.deltaTime * 10);
 
@@ -260,7 +258,7 @@ public class PlayerInMulti : NetworkBehaviour  {
         }
         else if(orientation == -1f)
         {
-            transform.right = Vector3.Lerp(rb.velocity, v, Time.deltaTime * 10);
+            transform.right = Vector3.Lerp(transform.right, v, Time.deltaTime * 10);
         }
 
 
@@ -512,6 +510,13 @@ public class PlayerInMulti : NetworkBehaviour  {
 
     private void playerDeath()
     {
+        if (!isLocalPlayer)
+        {
+            // The remote copy's death is the other machine's: no save, message or menu here.
+            summonDestroyEffect();
+            Destroy(this.gameObject);
+            return;
+        }
         playerHP = 0f;
         healthBar.fillAmount = playerHP/(playerFullHP + bonusHealth);
         StopCoroutine(goldGain());
@@ -643,13 +648,14 @@ public class PlayerInMulti : NetworkBehaviour  {
 
     IEnumerator decreasingHpBar(float value)
     {
-        // HP drops in 1-point steps until it is at or below the target. A hit of 2.5 therefore
-        // removes 3.
-        float hit = playerHP - value;
+        // HP drops in 1-point steps until this hit is used up, so hits running at once each take
+        // their own. A hit of 2.5 therefore removes 3.
+        float hit = value;
 
-        while (playerHP > hit)
+        while (hit > 0)
         {
             playerHP -= 1f;
+            hit -= 1f;
             healthBar.fillAmount = playerHP / (playerFullHP + bonusHealth);
             if (playerHP <= 0)
             {
@@ -667,15 +673,17 @@ public class PlayerInMulti : NetworkBehaviour  {
 
     IEnumerator increasingExpBar(float value)
     {
-        // Exp rises 2 per step. On level-up, the amount needed is taken from both the current exp
-        // and the target, so overflow carries over. Example: 70 of 80 plus 20 gives a target of
-        // 90. It levels at 80, then continues from 0 toward 10 of 160.
-        float exp = playerExp + value;
+        // Exp rises 2 per step until this gain is used up, so gains running at once each add
+        // their own. On level-up the amount needed is taken off, so overflow carries over.
+        // Example: 70 of 80 plus 20 levels at 80, then continues from 0 to 10 of 160. It stops
+        // at the maximum level.
+        float exp = value;
 
 
-        while (playerExp < exp)
+        while (exp > 0 && playerLevel < playerStats.playerMaxLevel)
         {
             playerExp += 2f;
+            exp -= 2f;
             playerExpImage.fillAmount = playerExp / playerExpNeeded;
 
             // This branch does not yield, so the next level's check runs within the same frame.
@@ -683,7 +691,6 @@ public class PlayerInMulti : NetworkBehaviour  {
             {
                 playSound(levelUpSound);
                 StartCoroutine(expStarVisualEffect());
-                exp -= playerExpNeeded;
                 playerExp -= playerExpNeeded;
                 playerLevel += 1;
                 playerLevelIconUpdated();

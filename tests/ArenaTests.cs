@@ -34,6 +34,26 @@ public class ArenaTests : GameTest
         Do("wait 1.5");
         Assert.True(player.transform.position.x > x + 10);
         Assert.Equal("1", Text("goldText"));
+        Assert.Equal(Quaternion.identity, Obj("Main Camera").transform.rotation);
+        player.GetComponent<PlayerInMulti>().playerGetHit(4);
+        Do("wait 0.04");
+        player.GetComponent<PlayerInMulti>().playerGetHit(4);
+        Do("wait 0.12");
+        Assert.Equal(192f / 200, Obj("hpBar").GetComponent<Image>().fillAmount, 3);
+
+        GameObject remote = Object.Instantiate(Find<PlayerSpawner>().playerPrefab[0]);
+        remote.transform.position = new Vector3(player.transform.position.x, 2);
+        Do("wait 0.04");
+        MultiplayerBulletShooting guns = remote.GetComponent<MultiplayerBulletShooting>();
+        guns.CmdmissileShoot();
+        Assert.Equal((0f, 1, 1), (remote.GetComponent<Rigidbody2D>().velocity.y, guns.MissileSize, playerStats.SPlayerMissiles));
+        BoxCollider2D shot = new GameObject("enemyBullet") { tag = "enemyBullet" }.AddComponent<BoxCollider2D>();
+        shot.isTrigger = true;
+        shot.transform.position = remote.transform.position;
+        Assert.DoesNotContain("EXCEPTION", Do("wait 0.04"));
+        remote.transform.position = new Vector3(remote.transform.position.x, -5.5f);
+        Assert.DoesNotContain("YOU ARE DEAD", Do("wait 0.04"));
+        Assert.True(remote == null);
         Assert.Contains("messageText: YOU ARE DEAD", Do("axis -1", "wait 0.7"));
         Do("axis 0", "wait 2");
         Assert.Equal("multiplayerLobby", Engine.sceneName);
