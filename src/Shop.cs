@@ -87,8 +87,8 @@ public class Shop : MonoBehaviour {
 
         checkForMapCleared ();
 
-        // A sleep timeout of -1 keeps the screen from dimming while this scene is open.
-        Screen.sleepTimeout = -1;
+        // Keeps the screen from dimming while this scene is open.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // The audio source must be fetched before any button can play a click.
         audioSource = GetComponent<AudioSource>();
