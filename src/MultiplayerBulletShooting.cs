@@ -155,7 +155,7 @@ public class MultiplayerBulletShooting : NetworkBehaviour
 
         playSound(bulletShootSound);
 
-        Vector3 vectorDelay = new Vector3(0, 0);
+        Vector3 hiddenShootPointAdder = new Vector3(0, 0);
 
         // Default instances are always created; the vehicle branches below instantiate
         // replacements, and only some of all these objects get spawned.
@@ -193,7 +193,7 @@ public class MultiplayerBulletShooting : NetworkBehaviour
             {
                 shootRightHidden = Instantiate(bullet[2]);
                 // Hidden power on vehicles 4 and 5 shifts every shot point 0.3 upward.
-                vectorDelay = new Vector3(0, 0.3f);
+                hiddenShootPointAdder = new Vector3(0, 0.3f);
             }            
         }
 
@@ -202,7 +202,7 @@ public class MultiplayerBulletShooting : NetworkBehaviour
         Rigidbody2D rightDub = rightDuble.GetComponent<Rigidbody2D>();
         Rigidbody2D rightBulletHide = shootRightHidden.GetComponent<Rigidbody2D>();
 
-        shootRight.transform.position = transform.position + (transform.rotation * ((Vector3)shootPoint[playerStats.vehicleNumber] + vectorDelay));
+        shootRight.transform.position = transform.position + (transform.rotation * ((Vector3)shootPoint[playerStats.vehicleNumber] + hiddenShootPointAdder));
         shootRight.transform.rotation = transform.rotation;
         right.velocity = transform.right * bulletSpeed;
 
@@ -210,9 +210,9 @@ public class MultiplayerBulletShooting : NetworkBehaviour
         {
             // Hidden-power muzzle positions sit at shootPoint index vehicleNumber + 10, so the
             // array needs at least 16 entries.
-            int numb = playerStats.vehicleNumber + 10;
+            int hiddenShootPointIndex = playerStats.vehicleNumber + 10;
 
-            shootRightHidden.transform.position = transform.position + (transform.rotation * ((Vector3)shootPoint[numb] + vectorDelay));
+            shootRightHidden.transform.position = transform.position + (transform.rotation * ((Vector3)shootPoint[hiddenShootPointIndex] + hiddenShootPointAdder));
             shootRightHidden.transform.rotation = transform.rotation;
             rightBulletHide.velocity = transform.right * bulletSpeed;
         } 
@@ -225,17 +225,17 @@ public class MultiplayerBulletShooting : NetworkBehaviour
         }
         else if (playerStats.vehicleNumber == 4)
         {
-            shootRight2.transform.position = transform.position + (transform.rotation * ((Vector3)shootPoint[6] + vectorDelay));
+            shootRight2.transform.position = transform.position + (transform.rotation * ((Vector3)shootPoint[6] + hiddenShootPointAdder));
             shootRight2.transform.rotation = transform.rotation;
             right2.velocity = transform.right * bulletSpeed;
         }
         else if(playerStats.vehicleNumber == 5)
         {
-            shootRight2.transform.position = transform.position + (transform.rotation * ((Vector3)shootPoint[7] + vectorDelay));
+            shootRight2.transform.position = transform.position + (transform.rotation * ((Vector3)shootPoint[7] + hiddenShootPointAdder));
             shootRight2.transform.rotation = transform.rotation;
             right2.velocity = transform.right * bulletSpeed;
 
-            rightDuble.transform.position = transform.position + (transform.rotation * ((Vector3)shootPoint[8] + vectorDelay));
+            rightDuble.transform.position = transform.position + (transform.rotation * ((Vector3)shootPoint[8] + hiddenShootPointAdder));
             rightDuble.transform.rotation = transform.rotation;
             rightDub.velocity = transform.right * bulletSpeed;
         }
@@ -338,11 +338,11 @@ public class MultiplayerBulletShooting : NetworkBehaviour
             return;
         }
 
-        bulletSizeUpdate();
+        missileSizeUpdate();
         missileText.text = missileSize.ToString();
     }
 
-    void bulletSizeUpdate()
+    void missileSizeUpdate()
     {
         if (!isLocalPlayer)
         {

@@ -12,10 +12,10 @@ public class Outline8 : ModifiedShadow
 			return;
 		}
 		// Eight offset copies plus the original, hence nine times the vertex count.
-		int num = verts.Count * 9;
-		if (verts.Capacity < num)
+		int nCount = verts.Count * 9;
+		if (verts.Capacity < nCount)
 		{
-			verts.Capacity = num;
+			verts.Capacity = nCount;
 		}
 		
 		int nVertexNum = verts.Count;

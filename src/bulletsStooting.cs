@@ -170,8 +170,8 @@ public class bulletsStooting : MonoBehaviour
 		{
 			// The hidden-power gun uses slot vehicleNumber + 10, so shootPoint needs at least 16
 			// entries for vehicle 5.
-			int shootPointAdder = playerStats.vehicleNumber + 10;
-			bullet4.transform.position = transform.position + ((transform.rotation) * ((Vector3)shootPoint[shootPointAdder] + hiddenShootPointAdder));
+			int hiddenShootPointIndex = playerStats.vehicleNumber + 10;
+			bullet4.transform.position = transform.position + ((transform.rotation) * ((Vector3)shootPoint[hiddenShootPointIndex] + hiddenShootPointAdder));
 			bullet4.transform.rotation = transform.rotation;
 			rb4.velocity = (transform.right * bulletSpeed);
 		}
@@ -246,7 +246,7 @@ public class bulletsStooting : MonoBehaviour
 	private void usedMissile()
 	{
 		missileSize--;
-		bulletSizeUpdate();
+		missileSizeUpdate();
 		missileText.text = missileSize.ToString();
 	}
 
@@ -254,7 +254,7 @@ public class bulletsStooting : MonoBehaviour
 	/// Writes the count back both to the active total and to the store for this vehicle and missile
 	/// type, so it survives a vehicle or type change.
 	/// </summary>
-	private void bulletSizeUpdate()
+	private void missileSizeUpdate()
 	{
 		playerStats.SPlayerMissiles = missileSize;
 		playerStats.missilesAmount[playerStats.vehicleNumber, playerStats.missileTypeSelected] = playerStats.SPlayerMissiles;
