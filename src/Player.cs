@@ -116,8 +116,7 @@ public class Player : MonoBehaviour
         bossMeterIndex = 0;
         playerExp = playerStats.SPlayerExp;
         missileTypeImagePlayer.sprite = FindObjectOfType<GameManager>().GetComponent<GameManager>().missileTypeIconArray[playerStats.missileTypeSelected];
-        SpriteRenderer sprite = GetComponent<SpriteRenderer>();
-        sprite.sprite = vehicleModel[playerStats.vehicleNumber];
+        spr.sprite = vehicleModel[playerStats.vehicleNumber];
         goldText.text = gold.ToString();
 
         playerLevel = playerStats.SPlayerLevel;
@@ -388,7 +387,7 @@ public class Player : MonoBehaviour
 
     void playerLevelIconUpdated()
     {
-        levelText.text = (playerLevel).ToString();
+        levelText.text = playerLevel.ToString();
     }
 
     /// <summary>

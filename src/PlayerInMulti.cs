@@ -130,7 +130,7 @@ public class PlayerInMulti : NetworkBehaviour  {
         // HUD objects are looked up by name, and only on the local player. UI-touching methods
         // assume this instance.
         levelImage = GameObject.Find("LevelImage").GetComponent<Image>();
-        goldText = GameObject.Find("goldText").GetComponent<Text>(); ;
+        goldText = GameObject.Find("goldText").GetComponent<Text>();
         playerExpImage = GameObject.Find("ExpImage").GetComponent<Image>();
         fullHPText = GameObject.Find("hpText").GetComponent<Text>();
         fullAttackText = GameObject.Find("attackText").GetComponent<Text>();

@@ -50,7 +50,7 @@ public class enemyBoss : MonoBehaviour
         missileAttackDamage *= FindObjectOfType<Player>().GetComponent<Player>().difficulty * atkStrength;
         expDrop = expDrop * FindObjectOfType<Player>().GetComponent<Player>().difficulty;
         goldDrop = goldDrop * FindObjectOfType<Player>().GetComponent<Player>().difficulty * 1;
-        enemyHP = (enemyFullHP);
+        enemyHP = enemyFullHP;
         StartCoroutine(timeBetweenAttacks());
         // The boss despawns after 120 s even if it is never killed.
         delayedDestroy();

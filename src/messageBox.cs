@@ -26,12 +26,12 @@ public class messageBox : MonoBehaviour
         {
             canvasMessage.SetActive(false);
             canvasMessage.SetActive(true);
-            messageText.text = msg.ToString();
+            messageText.text = msg;
         }
         else
         {
             canvasMessage.SetActive(true);
-            messageText.text = msg.ToString();
+            messageText.text = msg;
         }
         StartCoroutine(showTime());
     }

@@ -511,8 +511,7 @@ public class powerUpsPage : MonoBehaviour
     {
         // Integer Random.Range excludes the upper bound, so 0–6 are drawn and 6 falls to the
         // default tip.
-        int num = UnityEngine.Random.Range(0, 7);
-        switch (num)
+        switch (UnityEngine.Random.Range(0, 7))
         {
             case 0: return "TIP: If you upgrade all stats to max, you will be able to unlock hidden power of the vehicle.";
             case 1: return "TIP: Defeat 10 bosses to clear the map.";
@@ -687,8 +686,6 @@ public class powerUpsPage : MonoBehaviour
             hiddenPowerValue = 50;
         }
 
-        int summary = vehicleValue + powerValue + hiddenPowerValue;
-
-        return summary;
+        return vehicleValue + powerValue + hiddenPowerValue;
     }
 }
