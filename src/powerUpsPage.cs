@@ -400,23 +400,23 @@ public class powerUpsPage : MonoBehaviour
     void powerUpsPriceUpdate()
     {
         pow1Price.text = (playerStats.powerUpsPrice[playerStats.vehiclesStats[playerStats.vehicleNumber, 0]] * mnoznik).ToString();
-        // Level 10 shows MAX. The price lookup above still runs first, so index 10 must exist.
-        if (playerStats.vehiclesStats[playerStats.vehicleNumber, 0] == 10)
+        // The max level shows MAX. The price lookup above still runs first, so index 10 must exist.
+        if (playerStats.vehiclesStats[playerStats.vehicleNumber, 0] == pow1Max)
         {
             pow1Price.text = "MAX";
         }
         pow2Price.text = (playerStats.powerUpsPrice[playerStats.vehiclesStats[playerStats.vehicleNumber, 1]] * mnoznik).ToString();
-        if (playerStats.vehiclesStats[playerStats.vehicleNumber, 1] == 10)
+        if (playerStats.vehiclesStats[playerStats.vehicleNumber, 1] == pow2Max)
         {
             pow2Price.text = "MAX";
         }
         pow3Price.text = (playerStats.powerUpsPrice[playerStats.vehiclesStats[playerStats.vehicleNumber, 2]] * mnoznik).ToString();
-        if (playerStats.vehiclesStats[playerStats.vehicleNumber, 2] == 10)
+        if (playerStats.vehiclesStats[playerStats.vehicleNumber, 2] == pow3Max)
         {
             pow3Price.text = "MAX";
         }
         pow4Price.text = (playerStats.powerUpsPrice[playerStats.vehiclesStats[playerStats.vehicleNumber, 3]] * mnoznik).ToString();
-        if (playerStats.vehiclesStats[playerStats.vehicleNumber, 3] == 10)
+        if (playerStats.vehiclesStats[playerStats.vehicleNumber, 3] == pow4Max)
         {
             pow4Price.text = "MAX";
         }
